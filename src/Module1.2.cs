@@ -1,0 +1,36 @@
+using Rensario;
+
+internal static partial class Module1
+{
+    /// <summary>
+    /// Ignores page; every page gets 660 by 440.
+    /// </summary>
+    internal static int GetFixedPageWidth(eWelcomeInitPage page)
+    {
+        return 660;
+    }
+
+    internal static int GetFixedPageHeight(eWelcomeInitPage page)
+    {
+        return 440;
+    }
+
+    internal static int GetPageWidthForInit(eWelcomeInitPage page)
+    {
+        // Any valid page gets 640; only INVALID_PAGE gets 440.
+        var result = page != eWelcomeInitPage.INVALID_PAGE ? 640 : 440;
+        return result;
+    }
+
+    internal static int GetPageHeightForInit(eWelcomeInitPage page)
+    {
+        // Matches the width rule: 960 for valid pages, 850 for INVALID_PAGE.
+        var result = page != eWelcomeInitPage.INVALID_PAGE ? 960 : 850;
+        return result;
+    }
+
+    internal static unsafe bool ShouldNotHandleAction(dorviza.webengine.ActionCallback* callback)
+    {
+        return false;
+    }
+}
