@@ -34,3 +34,29 @@ internal static partial class Module1
         return false;
     }
 }
+
+namespace Rensario
+{
+    /// <summary>
+    /// The page the welcome dialog opens on.
+    /// </summary>
+    internal enum eWelcomeInitPage
+    {
+        INVALID_PAGE = -1,
+        First,
+        AutoUpdate
+    }
+}
+
+namespace dorviza.webengine
+{
+    /// <summary>
+    /// Layout only; the native type body stays hidden from managed code.
+    /// </summary>
+    [System.Runtime.CompilerServices.NativeCppClass]
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 8)]
+    internal struct ActionCallback
+    {
+        private long padding;
+    }
+}

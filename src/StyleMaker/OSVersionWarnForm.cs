@@ -11,6 +11,23 @@ namespace StyleMaker
 		private System.Windows.Forms.Button ok_button;
 		private System.ComponentModel.Container components = null;
 
+		public OSVersionWarnForm()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Opens the system requirements page, the REQUIREMENTS address of the application settings.
+		/// </summary>
+		private void RequirementsLabelClicked(object sender, EventArgs e)
+		{
+			string url = NativeMethods.BuildTopicUrl("REQUIREMENTS");
+			if (url != null)
+			{
+				System.Diagnostics.Process.Start(url);
+			}
+		}
+
 		private void DisposeComponents()
 		{
 			System.ComponentModel.Container container = components;

@@ -64,8 +64,35 @@ namespace StyleMaker
             using var x = new StyleMakerForm(0);
         }
 
+        /// <summary>
+        /// Creates the panes that InitializeComponent leaves out: the design pane and the settings
+        /// in the two tabs, the preview above the collections on the right, then the controller.
+        /// </summary>
+        public StyleMakerForm(int unused) : base()
+        {
+            InitializeComponent();
+
+            m_styleDesignPane = new StyleBuilderUI.StyleDesignPane { Dock = DockStyle.Fill };
+            tabPage2.Controls.Add(m_styleDesignPane);
+            m_settingsInspector1 = new StyleBuilderUI.SettingsInspector { Dock = DockStyle.Fill };
+            tabPage3.Controls.Add(m_settingsInspector1);
+
+            m_smTreeView1 = new StyleBuilderUI.SMTreeView { Dock = DockStyle.Fill };
+            m_splitter1 = new Splitter { Dock = DockStyle.Top };
+            m_stylePreviewPane = new StyleBuilderUI.StylePreviewPane { Dock = DockStyle.Top, Height = 300 };
+            panelRightHS.Controls.Add(m_smTreeView1);
+            panelRightHS.Controls.Add(m_splitter1);
+            panelRightHS.Controls.Add(m_stylePreviewPane);
+
+            InitAppController();
+        }
+
+        public const string ModelFileFilter = "OBJ models (*.obj)|*.obj|All files (*.*)|*.*";
+
         //                  GET
         public StyleBuilderUI.StyleDesignPane StyleDesignPane { get => m_styleDesignPane; }
+
+        public StyleBuilderUI.StylePreviewPane PreviewPane { get => m_stylePreviewPane; }
 
         public StyleBuilderUI.SMTreeView CollectionView { get => m_smTreeView1; }
 
@@ -136,6 +163,19 @@ namespace StyleMaker
             return true;
         }
 
+        /// <summary>
+        /// Loads the model that the preferences name into the preview.
+        /// </summary>
+        public bool LoadDefaultModel()
+        {
+            string path = AppInterface.DefaultModelPath;
+            if (!m_stylePreviewPane.LoadModel(path)) {
+                MessageBox.Show(this, "The default preview model " + path + " could not be loaded.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            return true;
+        }
+
         public static bool LicensingInitialized()
         {
             return licensingInitialized_;
@@ -173,6 +213,72 @@ namespace StyleMaker
             if (!m_appController.AppInterface.GetDocumentIsDirtyState() || m_appController.AskUserAndSaveChanges()) {
                 m_appController.AppInterface.CreateNewBlankDocument();
             } // IF DOCUMENT NOT DIRTY
+        }
+
+        /// <summary>
+        /// As with New, a dirty style is offered for saving first.
+        /// </summary>
+        protected void DoLoadStyleFile()
+        {
+            if (m_appController.AppInterface.GetDocumentIsDirtyState() && !m_appController.AskUserAndSaveChanges()) {
+                return;
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog()) {
+                dialog.Filter = StyleBuilderUI.ApplicationController.StyleFileFilter;
+                if (dialog.ShowDialog(this) == DialogResult.OK) {
+                    LoadStyleFile(dialog.FileName);
+                }
+            }
+        }
+
+        protected void ShowStyleOpenErrorMessage(string fileName)
+        {
+            MessageBox.Show(this, "The style file " + fileName + " could not be opened.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// A model that can't be read keeps the current one.
+        /// </summary>
+        protected void DoLoadModel()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog()) {
+                dialog.Filter = ModelFileFilter;
+                if (dialog.ShowDialog(this) == DialogResult.OK && !m_stylePreviewPane.LoadModel(dialog.FileName)) {
+                    MessageBox.Show(this, "The model " + System.IO.Path.GetFileName(dialog.FileName) + " could not be read.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
+        protected void DoOpenCollection()
+        {
+            FolderBrowser browser = new FolderBrowser();
+            if (browser.BrowseDialog("Choose a folder of stroke images") == DialogResult.OK
+                && m_appController.AppInterface.OpenImageCollection(browser.DirectoryPath) == 0) {
+                MessageBox.Show(this, "The folder " + browser.DirectoryPath + " holds no images.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+        }
+
+        protected void DoOpenStyleAsCollection()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog()) {
+                dialog.Filter = StyleBuilderUI.ApplicationController.StyleFileFilter;
+                if (dialog.ShowDialog(this) == DialogResult.OK && m_appController.AppInterface.OpenStyleAsCollection(dialog.FileName) == 0) {
+                    MessageBox.Show(this, System.IO.Path.GetFileName(dialog.FileName) + " is not a style with strokes.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
+        }
+
+        /// <summary>
+        /// true puts the template's strokes into the style; false makes a collection of them.
+        /// </summary>
+        protected void DoLoadTemplate(bool intoDocument)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog()) {
+                dialog.Filter = "PNG images (*.png)|*.png|All files (*.*)|*.*";
+                if (dialog.ShowDialog(this) == DialogResult.OK && !m_appController.AppInterface.LoadTemplate(dialog.FileName, intoDocument)) {
+                    MessageBox.Show(this, System.IO.Path.GetFileName(dialog.FileName) + " is not an image.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
         }
 
         protected void DoGenerateTemplate()
@@ -236,6 +342,13 @@ namespace StyleMaker
             GC.KeepAlive(this);
         }
 
+        protected void DoMenuCheckForUpdate()
+        {
+            NativeMethods.ShowWelcomeDialog(Rensario.eWelcomeInitPage.AutoUpdate);
+
+            GC.KeepAlive(this);
+        }
+
         protected void TestAutoUpdate(object sender, EventArgs e)
         {
             NativeMethods.ShowWelcomeDialog(Rensario.eWelcomeInitPage.AutoUpdate);
@@ -251,6 +364,12 @@ namespace StyleMaker
         protected void DoRedo()
         {
             m_appController.AppInterface.Redo();
+        }
+
+        private void OnMenuPopup(object sender, EventArgs e)
+        {
+            menuItemUndo.Enabled = m_appController.AppInterface.CanUndo();
+            menuItemRedo.Enabled = m_appController.AppInterface.CanRedo();
         }
 
         /// <summary>
@@ -652,7 +771,7 @@ namespace StyleMaker
 
         private void menuItemLoadModel_Click(object sender, EventArgs e)
         {
-            DoLoadSketchUpModel();
+            DoLoadModel();
         }
                 
         private void menuItemSaveStyleAs_Click(object sender, EventArgs e)
@@ -672,6 +791,14 @@ namespace StyleMaker
             }
         }
         
+        private void StyleMakerForm_Activated(object sender, EventArgs e)
+        {
+            StyleBuilderUI.ApplicationController appController = m_appController;
+            if (appController != null) {
+                appController.AppInterface.RefreshStylePreview();
+            } // IF !NULL
+        }
+
         private void menuItemUndo_Click(object sender, EventArgs e)
         {
             DoUndo();
@@ -786,6 +913,19 @@ namespace style_maker {
 
         public StyleMakerContext()
         {
+            mainForm = new StyleMaker.StyleMakerForm(0);
+            mainForm.Closing += new System.ComponentModel.CancelEventHandler(OnFormClosing);
+            mainForm.Closed += new EventHandler(OnFormClosed);
+            mainForm.RestoreApplicationConfiguration();
+            mainForm.Show();
+        }
+
+        [STAThread]
+        public static void Main()
+        {
+            StyleMakerContext context = new StyleMakerContext();
+            Application.Run(context);
+            context.Uninit();
         }
 
         public void Uninit()

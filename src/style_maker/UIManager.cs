@@ -6,6 +6,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Security.Permissions;
 using System.Net.Security;
+using System.IO;
+using System.Xml.Serialization;
 
 using StyleBuilderUI;
 using StyleMaker;
@@ -25,6 +27,19 @@ namespace style_maker {
     protected DataTable m_bindingMediator;
     protected Boolean m_updatingUI;
     protected Int32 m_documentId;
+    protected StyleMakerApp* m_appRef;
+    protected String m_defaultModelPath;
+
+    /// <summary>
+    /// The engine's notices come back to this object's own handlers, after the change that they
+    /// describe, from DoIdleTasks.
+    /// </summary>
+    public UIManager(StyleMakerForm owner, StylePreviewPane previewPane) {
+      m_owner = owner;
+      m_previewPane = previewPane;
+      BuildBindingSchema();
+      m_appRef = UnsafeNativeMethods.app_create(OnUpdateStyleParameters, OnRemoveCollection, OnRefreshImageCollectionUI, RefreshAllUIStrokeInfo);
+    }
     
     public class BindingSchema {
       public String tag;
@@ -66,8 +81,33 @@ namespace style_maker {
     
     public static void CBUpdateNoOp(Object sender, Object val, String tag) {}
     
+    /// <summary>
+    /// A whole number above 0 changes the width, rescaling the strokes; other text changes nothing.
+    /// </summary>
     public static void CBUpdateStrokeWidthTxt(Object sender, Object val, String tag) {
+      UInt32 width;
+      if(UInt32.TryParse(val as String, out width) && width > 0)
+        ((UIManager)sender).ChangeDocumentStrokeWidth(width, true);
     }
+
+    protected static void CBUpdateParameter(Object sender, Object val, String tag) {
+      UIManager manager = (UIManager)sender;
+      UnsafeNativeMethods.docmgr_setparameter(manager.DocMgr, tag, val);
+      GC.KeepAlive(manager);
+    }
+
+    public static void CBUpdateDropOutLength(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateFadeOutFactor(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateStrokeColor(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateUseHalo(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateHaloLength(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateUseExtensions(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateExtensionLength(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateAccentedProfiles(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateProfileWidth(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateDepthCueing(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateDepthCueLevels(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
+    public static void CBUpdateStyleName(Object sender, Object val, String tag) { CBUpdateParameter(sender, val, tag); }
 
     /// <summary>
     /// Builds a DataTable with one column per schema entry and exactly one row, which every other
@@ -158,6 +198,86 @@ namespace style_maker {
       UpdateStylePreview();
     }
 
+    protected void UpdateStylePreview() {
+      m_previewPane.Invalidate();
+    }
+
+    public virtual Object GetStyleParameter(String tag) {
+      Object result = UnsafeNativeMethods.docmgr_getparameter(DocMgr, tag);
+      GC.KeepAlive(this);
+      return result;
+    }
+
+    public virtual Int32 GetDocumentStrokeWidth() {
+      Int32 result = UnsafeNativeMethods.docmgr_strokewidth(DocMgr);
+      GC.KeepAlive(this);
+      return result;
+    }
+
+    /// <summary>
+    /// The model the preferences name, or else the box shipped beside the program.
+    /// </summary>
+    public virtual String DefaultModelPath {
+      get { return m_defaultModelPath ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Models", "box.obj"); }
+      set { m_defaultModelPath = value; }
+    }
+
+    public class ApplicationConfiguration {
+      public FormWindowState WindowState;
+      public Rectangle Bounds;
+      public Int32 PreviewSplitPosition;
+      public String DefaultModelPath;
+    }
+
+    public static String ConfigurationPath {
+      get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "StyleMaker", "StyleMaker.config"); }
+    }
+
+    /// <summary>
+    /// A minimised window is kept as a normal one, with the bounds it had before.
+    /// </summary>
+    public virtual void SaveApplicationConfiguration() {
+      ApplicationConfiguration config = new ApplicationConfiguration();
+      config.WindowState = (m_owner.WindowState == FormWindowState.Maximized) ? FormWindowState.Maximized : FormWindowState.Normal;
+      config.Bounds = (m_owner.WindowState == FormWindowState.Normal) ? m_owner.Bounds : m_owner.RestoreBounds;
+      config.PreviewSplitPosition = m_owner.PreviewSplitPosition;
+      config.DefaultModelPath = m_defaultModelPath;
+
+      Directory.CreateDirectory(Path.GetDirectoryName(ConfigurationPath));
+      using(FileStream stream = File.Create(ConfigurationPath))
+        new XmlSerializer(typeof(ApplicationConfiguration)).Serialize(stream, config);
+    }
+
+    /// <summary>
+    /// With nothing saved, or nothing readable, the window opens normal where the system puts it.
+    /// </summary>
+    public virtual void RestoreApplicationConfiguration() {
+      ApplicationConfiguration config = null;
+      try {
+        using(FileStream stream = File.OpenRead(ConfigurationPath))
+          config = (ApplicationConfiguration)new XmlSerializer(typeof(ApplicationConfiguration)).Deserialize(stream);
+      } catch(Exception e) when(UnsafeNativeMethods.IsFileError(e)) {
+      }
+
+      if(config == null) {
+        m_owner.WindowState = FormWindowState.Normal;
+        return;
+      }
+      m_owner.StartPosition = FormStartPosition.Manual;
+      m_owner.Bounds = config.Bounds;
+      m_owner.WindowState = config.WindowState;
+      m_owner.PreviewSplitPosition = config.PreviewSplitPosition;
+      m_defaultModelPath = config.DefaultModelPath;
+    }
+
+    public virtual void OpenUrl(String topic) {
+      String url = NativeMethods.BuildTopicUrl(topic);
+      if(url != null)
+        Process.Start(url);
+      else
+        MessageBox.Show(m_owner, "No address is set for " + topic + ".", m_owner.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+    }
+
     public virtual void* GetAppCursor(UInt32 cursorID) {
       void* result = UnsafeNativeMethods.load_cursor(cursorID);
       GC.KeepAlive(this);
@@ -195,6 +315,26 @@ namespace style_maker {
 
       GC.KeepAlive(this);
     }
+
+    /// <summary>
+    /// The current document is replaced only when the file opens.
+    /// </summary>
+    public virtual Boolean NewDocumentFromStyleFile(String filePath) {
+      Int32 documentId = UnsafeNativeMethods.app_createdoc_fromfile(AppRef, filePath);
+      if(documentId != 0) {
+        UnsafeNativeMethods.docmgr_destroy(AppRef, m_documentId);
+        m_documentId = documentId;
+      }
+
+      GC.KeepAlive(this);
+      return documentId != 0;
+    }
+
+    public virtual Boolean SaveStyleFile(String filePath) {
+      Boolean result = UnsafeNativeMethods.docmgr_save(DocMgr, filePath);
+      GC.KeepAlive(this);
+      return result;
+    }
     
     /// <summary>
     /// A set can be deleted only while more than one remains, so the document always keeps at least
@@ -226,6 +366,35 @@ namespace style_maker {
     public virtual void AddEntireCollectionToDocument(Int32 collectionId) {
       UnsafeNativeMethods.app_addcolltodoc(AppRef, collectionId, m_documentId);
       GC.KeepAlive(this);
+    }
+
+    public virtual Int32 OpenImageCollection(String folder) {
+      Int32 result = UnsafeNativeMethods.collmgr_openfolder(UnsafeNativeMethods.app_GetCollectionManager(AppRef), folder);
+      GC.KeepAlive(this);
+      return result;
+    }
+
+    public virtual Int32 OpenStyleAsCollection(String filePath) {
+      Int32 result = UnsafeNativeMethods.collmgr_openstyle(UnsafeNativeMethods.app_GetCollectionManager(AppRef), filePath);
+      GC.KeepAlive(this);
+      return result;
+    }
+
+    /// <summary>
+    /// Cuts the template by the document's sets and slots into the document, or into a new
+    /// collection; false when the file is not an image.
+    /// </summary>
+    public virtual Boolean LoadTemplate(String filePath, Boolean intoDocument) {
+      Boolean result = intoDocument ? UnsafeNativeMethods.docmgr_loadtemplate(DocMgr, filePath)
+                                    : UnsafeNativeMethods.collmgr_opentemplate(UnsafeNativeMethods.app_GetCollectionManager(AppRef), DocMgr, filePath) >= 0;
+      GC.KeepAlive(this);
+      return result;
+    }
+
+    public virtual Bitmap MakeTemplate(Int32 strokeLength) {
+      Bitmap result = UnsafeNativeMethods.docmgr_maketemplate(DocMgr, strokeLength);
+      GC.KeepAlive(this);
+      return result;
     }
 
     public virtual void AddStrokeSetToDocument(Int32 strokeLength) {
@@ -308,6 +477,13 @@ namespace style_maker {
       return 0;
     }
 
+    public virtual String GetCollectionName(Int32 collectionId) {
+      ImageCollection* coll = UnsafeNativeMethods.collmgr_index(UnsafeNativeMethods.app_GetCollectionManager(AppRef), collectionId);
+      String result = (coll != null) ? UnsafeNativeMethods.imgcoll_name(coll) : "";
+      GC.KeepAlive(this);
+      return result;
+    }
+
     public virtual void SetCollectionTags(Int32 collectionId, Int32 tags) {
       UnsafeNativeMethods.collmgr_settags(UnsafeNativeMethods.app_GetCollectionManager(AppRef), collectionId, tags);
       GC.KeepAlive(this);
@@ -377,6 +553,17 @@ namespace style_maker {
       m_owner.StyleDesignPane.EndUpdateStrokeSets();
     }
 
+    protected void RefreshStrokeSets() {
+      DocumentManager* docMgr = DocMgr;
+      for(Int32 set = 0; set < UnsafeNativeMethods.docmgr_numsets(docMgr); ++set) {
+        Bitmap[] strokes = new Bitmap[UnsafeNativeMethods.docmgr_strokelength(docMgr, set)];
+        for(Int32 i = 0; i < strokes.Length; ++i)
+          strokes[i] = UnsafeNativeMethods.docmgr_getstroke(docMgr, set, i);
+        m_owner.StyleDesignPane.AddStrokeSet(strokes);
+      }
+      GC.KeepAlive(this);
+    }
+
     protected void RefreshStyleParametersUIInfo() {
       RefreshUIBasicStrokeInfo();
       RefreshUIStrokeHaloInfo();
@@ -384,6 +571,42 @@ namespace style_maker {
       RefreshUIStrokeDepthCueInfo();
       RefreshUIColorInfo();
       RefreshUIStyleName();
+    }
+
+    protected void RefreshUIParameters(params String[] tags) {
+      foreach(String tag in tags)
+        BindingUpdateUI(tag, UnsafeNativeMethods.docmgr_getparameter(DocMgr, tag), true);
+      GC.KeepAlive(this);
+    }
+
+    protected void RefreshUIBasicStrokeInfo() {
+      RefreshUIParameters("StkDropOutLength", "StkFadeOutFactor", "AccentedProfiles", "ProfileWidth");
+      BindingUpdateUI("StkWidthTxt", UnsafeNativeMethods.docmgr_strokewidth(DocMgr).ToString(), true);
+      GC.KeepAlive(this);
+    }
+
+    protected void RefreshUIStrokeHaloInfo() {
+      RefreshUIParameters("UseHalo", "HaloLength");
+    }
+
+    protected void RefreshUIStrokeExtensionInfo() {
+      RefreshUIParameters("UseExtensions", "ExtensionLength");
+    }
+
+    protected void RefreshUIStrokeDepthCueInfo() {
+      RefreshUIParameters("DepthCueing", "DepthCueLevels");
+    }
+
+    protected void RefreshUIColorInfo() {
+      RefreshUIParameters("StkColor");
+    }
+
+    /// <summary>
+    /// The style's name, and the document's title in the window caption.
+    /// </summary>
+    protected void RefreshUIStyleName() {
+      RefreshUIParameters("StyleName");
+      m_owner.Text = GetDocumentTitle() + " - " + Application.ProductName;
     }
 
     /// <summary>
@@ -434,6 +657,10 @@ namespace style_maker {
     #endregion
 
     #region Properties
+    protected StyleMakerApp* AppRef {
+      get { return m_appRef; }
+    }
+
     public DataTable BindingMediator {
       get { return m_bindingMediator; }
     }
