@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -99,5 +101,23 @@ internal static unsafe partial class NativeMethods
         }
         string query = string.Join("&", urlElements.Select(element => Uri.EscapeDataString(element.Key) + "=" + Uri.EscapeDataString(element.Value)));
         return (query.Length == 0) ? address : address + (address.Contains("?") ? "&" : "?") + query;
+    }
+
+    /// <summary>
+    /// Opens the topic's address with the system's URL opener; false when the topic has none.
+    /// </summary>
+    internal static bool OpenTopicUrl(string topic)
+    {
+        string url = BuildTopicUrl(topic);
+        if (url == null) {
+            return false;
+        }
+        try {
+            Process.Start(url);
+        } catch (Win32Exception) {
+            // Mono opens no address by itself; the desktop's opener does.
+            Process.Start("xdg-open", url);
+        }
+        return true;
     }
 }

@@ -13,7 +13,10 @@ internal static partial class NativeMethods
             dialog.StartPosition = FormStartPosition.CenterParent;
             dialog.MinimizeBox = false;
             dialog.MaximizeBox = false;
+            Button close = new Button { Text = "Close", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
+            dialog.CancelButton = close;
             dialog.Controls.Add(new Label { Text = text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+            dialog.Controls.Add(close);
             dialog.ShowDialog(Control.FromHandle(MainWindow));
         }
     }

@@ -21,11 +21,7 @@ namespace StyleMaker
 		/// </summary>
 		private void RequirementsLabelClicked(object sender, EventArgs e)
 		{
-			string url = NativeMethods.BuildTopicUrl("REQUIREMENTS");
-			if (url != null)
-			{
-				System.Diagnostics.Process.Start(url);
-			}
+			NativeMethods.OpenTopicUrl("REQUIREMENTS");
 		}
 
 		private void DisposeComponents()

@@ -414,7 +414,7 @@ namespace StyleMaker
                 
                 bool hasModel = false;
 
-                foreach ( Form form in Application.OpenForms ) {
+                foreach ( Form form in new System.Collections.ArrayList( Application.OpenForms ) ) {
                     if ( form.Modal ) {
                         form.Close();
                         hasModel = true;

@@ -271,10 +271,7 @@ namespace style_maker {
     }
 
     public virtual void OpenUrl(String topic) {
-      String url = NativeMethods.BuildTopicUrl(topic);
-      if(url != null)
-        Process.Start(url);
-      else
+      if(!NativeMethods.OpenTopicUrl(topic))
         MessageBox.Show(m_owner, "No address is set for " + topic + ".", m_owner.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 

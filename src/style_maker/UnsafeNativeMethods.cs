@@ -41,7 +41,7 @@ namespace style_maker {
     }
 
     public static Boolean IsFileError(Exception e) {
-      return e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException || e is ArgumentException || e is FormatException || e is NotSupportedException || e is OutOfMemoryException;
+      return e is IOException || e is InvalidDataException || e is UnauthorizedAccessException || e is InvalidOperationException || e is ArgumentException || e is FormatException || e is NotSupportedException || e is OutOfMemoryException;
     }
     #endregion
 
