@@ -6,6 +6,7 @@ using System.Drawing.Design;
 namespace StyleMaker {
   public class FolderBrowser : FolderNameEditor {
     private FolderNameEditor.FolderBrowser dialog;
+    private string fallbackPath;
 
     public FolderBrowser() : base() {
       dialog = new FolderNameEditor.FolderBrowser();
@@ -19,14 +20,23 @@ namespace StyleMaker {
       dialog.Description = title; 
       dialog.StartLocation = FolderNameEditor.FolderBrowserFolder.MyComputer;
       dialog.Style = FolderNameEditor.FolderBrowserStyles.RestrictToDomain | FolderNameEditor.FolderBrowserStyles.ShowTextBox;
-      return dialog.ShowDialog();
+      try {
+        return dialog.ShowDialog();
+      } catch (System.NotImplementedException) {
+        // Mono has no shell folder browser; its FolderBrowserDialog picks the folder instead.
+        using (FolderBrowserDialog fallback = new FolderBrowserDialog { Description = title }) {
+          DialogResult result = fallback.ShowDialog();
+          fallbackPath = fallback.SelectedPath;
+          return result;
+        }
+      }
     }
 
     /// <summary>
     /// Holds the folder picked in the last BrowseDialog call.
     /// </summary>
     public string DirectoryPath {
-      get { return dialog.DirectoryPath; }
+      get { return fallbackPath ?? dialog.DirectoryPath; }
     } 
   }
 }
