@@ -787,7 +787,7 @@ namespace StyleMaker
         private void StyleMakerForm_Load(object sender, EventArgs e)
         {
             if(!DoSetupOnLoad()){
-                Application.Exit();
+                BeginInvoke(new MethodInvoker(Application.Exit));
             }
         }
         

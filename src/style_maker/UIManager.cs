@@ -32,13 +32,15 @@ namespace style_maker {
 
     /// <summary>
     /// The engine's notices come back to this object's own handlers, after the change that they
-    /// describe, from DoIdleTasks.
+    /// describe, from DoIdleTasks. A blank document exists from the start, so the document calls
+    /// (OnClosing's dirty check among them) work even when the setup on load stops early.
     /// </summary>
     public UIManager(StyleMakerForm owner, StylePreviewPane previewPane) {
       m_owner = owner;
       m_previewPane = previewPane;
       BuildBindingSchema();
       m_appRef = UnsafeNativeMethods.app_create(OnUpdateStyleParameters, OnRemoveCollection, OnRefreshImageCollectionUI, RefreshAllUIStrokeInfo);
+      CreateNewBlankDocument();
     }
     
     public class BindingSchema {

@@ -44,6 +44,11 @@ namespace StyleMaker.Tests {
         Assert.Equal(210, form.PreviewSplitPosition);
         Assert.True(form.DoSetupOnLoad());
         Assert.Equal(3, form.PreviewPane.Model.Edges.Count);
+
+        form.AppInterface.DefaultModelPath = model + ".missing";
+        TestApp.Answer(DialogResult.OK);
+        Assert.False(form.DoSetupOnLoad());
+        Assert.False(form.AppInterface.GetDocumentIsDirtyState());
       }
       File.Delete(style_maker.UIManager.ConfigurationPath);
     }
