@@ -223,11 +223,20 @@ namespace StyleMaker
             if (m_appController.AppInterface.GetDocumentIsDirtyState() && !m_appController.AskUserAndSaveChanges()) {
                 return;
             }
+            string path = AskForFileToOpen(StyleBuilderUI.ApplicationController.StyleFileFilter);
+            if (path != null) {
+                LoadStyleFile(path);
+            }
+        }
+
+        /// <summary>
+        /// The file chosen in an open dialog, or null when the dialog is cancelled.
+        /// </summary>
+        protected string AskForFileToOpen(string filter)
+        {
             using (OpenFileDialog dialog = new OpenFileDialog()) {
-                dialog.Filter = StyleBuilderUI.ApplicationController.StyleFileFilter;
-                if (dialog.ShowDialog(this) == DialogResult.OK) {
-                    LoadStyleFile(dialog.FileName);
-                }
+                dialog.Filter = filter;
+                return (dialog.ShowDialog(this) == DialogResult.OK) ? dialog.FileName : null;
             }
         }
 
@@ -241,11 +250,9 @@ namespace StyleMaker
         /// </summary>
         protected void DoLoadModel()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog()) {
-                dialog.Filter = ModelFileFilter;
-                if (dialog.ShowDialog(this) == DialogResult.OK && !m_stylePreviewPane.LoadModel(dialog.FileName)) {
-                    MessageBox.Show(this, "The model " + System.IO.Path.GetFileName(dialog.FileName) + " could not be read.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+            string path = AskForFileToOpen(ModelFileFilter);
+            if (path != null && !m_stylePreviewPane.LoadModel(path)) {
+                MessageBox.Show(this, "The model " + System.IO.Path.GetFileName(path) + " could not be read.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -260,11 +267,9 @@ namespace StyleMaker
 
         protected void DoOpenStyleAsCollection()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog()) {
-                dialog.Filter = StyleBuilderUI.ApplicationController.StyleFileFilter;
-                if (dialog.ShowDialog(this) == DialogResult.OK && m_appController.AppInterface.OpenStyleAsCollection(dialog.FileName) == 0) {
-                    MessageBox.Show(this, System.IO.Path.GetFileName(dialog.FileName) + " is not a style with strokes.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                }
+            string path = AskForFileToOpen(StyleBuilderUI.ApplicationController.StyleFileFilter);
+            if (path != null && m_appController.AppInterface.OpenStyleAsCollection(path) == 0) {
+                MessageBox.Show(this, System.IO.Path.GetFileName(path) + " is not a style with strokes.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -273,11 +278,9 @@ namespace StyleMaker
         /// </summary>
         protected void DoLoadTemplate(bool intoDocument)
         {
-            using (OpenFileDialog dialog = new OpenFileDialog()) {
-                dialog.Filter = "PNG images (*.png)|*.png|All files (*.*)|*.*";
-                if (dialog.ShowDialog(this) == DialogResult.OK && !m_appController.AppInterface.LoadTemplate(dialog.FileName, intoDocument)) {
-                    MessageBox.Show(this, System.IO.Path.GetFileName(dialog.FileName) + " is not an image.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                }
+            string path = AskForFileToOpen("PNG images (*.png)|*.png|All files (*.*)|*.*");
+            if (path != null && !m_appController.AppInterface.LoadTemplate(path, intoDocument)) {
+                MessageBox.Show(this, System.IO.Path.GetFileName(path) + " is not an image.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
