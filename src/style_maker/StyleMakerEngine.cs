@@ -67,6 +67,20 @@ namespace style_maker {
       m_pending.Add(m_updateStyleParameters);
     }
 
+    /// <summary>
+    /// The style file as a new document, not yet added; null when the file is missing or is not a
+    /// style file.
+    /// </summary>
+    public StyleDocument ReadStyle(String path) {
+      StyleDocument document = NewDocument();
+      try {
+        document.Load(path);
+      } catch(Exception e) when(UnsafeNativeMethods.IsFileError(e)) {
+        return null;
+      }
+      return document;
+    }
+
     public Int32 AddDocument(StyleDocument document) {
       m_documents[++m_lastId] = (IntPtr)UnsafeNativeMethods.NewRef<DocumentManager>(document);
       DocumentChanged();
@@ -150,12 +164,9 @@ namespace style_maker {
     /// The stroke images of a style file; 0 when the file is not a style.
     /// </summary>
     public Int32 OpenStyleCollection(String path) {
-      StyleDocument style = NewDocument();
-      try {
-        style.Load(path);
-      } catch(Exception e) when(UnsafeNativeMethods.IsFileError(e)) {
+      StyleDocument style = ReadStyle(path);
+      if(style == null)
         return 0;
-      }
       return AddCollection(Path.GetFileNameWithoutExtension(path), style.Current.sets.SelectMany(set => set).Where(stroke => stroke != null), false);
     }
     #endregion

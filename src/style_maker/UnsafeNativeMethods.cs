@@ -91,13 +91,8 @@ namespace style_maker {
     /// Returns 0, and makes no document, when the file is missing or is not a style file.
     /// </summary>
     public static Int32 app_createdoc_fromfile(StyleMakerApp* app, String path) {
-      StyleDocument document = Engine(app).NewDocument();
-      try {
-        document.Load(path);
-      } catch(Exception e) when(IsFileError(e)) {
-        return 0;
-      }
-      return Engine(app).AddDocument(document);
+      StyleDocument document = Engine(app).ReadStyle(path);
+      return (document != null) ? Engine(app).AddDocument(document) : 0;
     }
 
     public static Int32 app_createdoc_fromcollection(StyleMakerApp* app, Int32 collectionId) {
