@@ -260,6 +260,7 @@ namespace StyleMaker
         {
             FolderBrowser browser = new FolderBrowser();
             if (browser.BrowseDialog("Choose a folder of stroke images") == DialogResult.OK
+                && browser.DirectoryPath.Length > 0
                 && m_appController.AppInterface.OpenImageCollection(browser.DirectoryPath) == 0) {
                 MessageBox.Show(this, "The folder " + browser.DirectoryPath + " holds no images.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
