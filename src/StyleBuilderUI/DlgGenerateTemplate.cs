@@ -46,8 +46,12 @@ namespace StyleBuilderUI {
     protected void OnSave(Object sender, EventArgs e) {
       using(SaveFileDialog dialog = new SaveFileDialog { Filter = "PNG images (*.png)|*.png", DefaultExt = "png" }) {
         if(dialog.ShowDialog(this) == DialogResult.OK) {
-          m_preview.Image.Save(dialog.FileName, ImageFormat.Png);
-          DialogResult = DialogResult.OK;
+          try {
+            m_preview.Image.Save(dialog.FileName, ImageFormat.Png);
+            DialogResult = DialogResult.OK;
+          } catch(Exception) {
+            MessageBox.Show(this, "The template could not be written to " + dialog.FileName + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+          }
         }
       }
     }
