@@ -59,9 +59,8 @@ namespace StyleMaker
         //=================================================================================
         private unsafe dorviza.utils.X64MemoryShifter*
 				    m_pX64MmemoryShifter;
-        public unsafe StyleMakerForm() : base()
+        public unsafe StyleMakerForm() : this(0)
         {
-            using var x = new StyleMakerForm(0);
         }
 
         /// <summary>
@@ -917,7 +916,7 @@ namespace style_maker {
 
         public StyleMakerContext()
         {
-            mainForm = new StyleMaker.StyleMakerForm(0);
+            mainForm = new StyleMaker.StyleMakerForm();
             mainForm.Closing += new System.ComponentModel.CancelEventHandler(OnFormClosing);
             mainForm.Closed += new EventHandler(OnFormClosed);
             mainForm.RestoreApplicationConfiguration();

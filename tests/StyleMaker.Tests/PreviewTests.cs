@@ -37,7 +37,7 @@ namespace StyleMaker.Tests {
         prefs.ReadOut(form.AppInterface);
         form.SaveApplicationConfiguration();
       }
-      using(StyleMakerForm form = new StyleMakerForm(0)) {
+      using(StyleMakerForm form = new StyleMakerForm()) {
         form.RestoreApplicationConfiguration();
         Assert.Equal(FormWindowState.Normal, form.WindowState);
         Assert.Equal(new Rectangle(40, 50, 700, 500), form.Bounds);

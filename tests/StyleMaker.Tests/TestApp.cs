@@ -20,7 +20,7 @@ namespace StyleMaker.Tests {
     }
 
     public static StyleMakerForm Start() {
-      StyleMakerForm form = new StyleMakerForm(0);
+      StyleMakerForm form = new StyleMakerForm();
       Assert.True(form.DoSetupOnLoad());
       Ui(form).DoIdleTasks();
       return form;
