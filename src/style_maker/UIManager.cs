@@ -175,15 +175,15 @@ namespace style_maker {
     }
     
     /// <summary>
-    /// The app is destroyed before the document that belongs to it. m_documentId is reset to 0 so a
+    /// The document is destroyed before the app that it belongs to. m_documentId is reset to 0 so a
     /// later CreateNewBlankDocument does not destroy the same id again.
     /// </summary>
     public virtual void ShutDown() {
       m_owner = null;
 
-      UnsafeNativeMethods.app_destroy(AppRef);
       if(m_documentId != 0)
         UnsafeNativeMethods.docmgr_destroy(AppRef, m_documentId);
+      UnsafeNativeMethods.app_destroy(AppRef);
 
       m_documentId = 0;
       // Each wrapper ends with KeepAlive so this object stays reachable until the native call

@@ -51,8 +51,7 @@ namespace style_maker {
     }
 
     /// <summary>
-    /// Frees the documents and collections; the app itself stays, empty, so that a call made
-    /// with it afterwards (UIManager.ShutDown's docmgr_destroy) finds nothing and does nothing.
+    /// Frees the documents and collections; the app itself stays, empty.
     /// </summary>
     public static void app_destroy(StyleMakerApp* app) {
       Engine(app).Destroy();
