@@ -19,7 +19,7 @@ namespace StyleMaker {
     public DialogResult BrowseDialog(string title) {
       dialog.Description = title; 
       dialog.StartLocation = FolderNameEditor.FolderBrowserFolder.MyComputer;
-      dialog.Style = FolderNameEditor.FolderBrowserStyles.RestrictToDomain | FolderNameEditor.FolderBrowserStyles.ShowTextBox;
+      dialog.Style = FolderNameEditor.FolderBrowserStyles.RestrictToFilesystem | FolderNameEditor.FolderBrowserStyles.ShowTextBox;
       try {
         return dialog.ShowDialog();
       } catch (System.NotImplementedException) {
