@@ -58,7 +58,7 @@ namespace StyleMaker
         //=================================================================================
         //=================================================================================
         private unsafe dorviza.utils.X64MemoryShifter*
-				    m_pX64MmemoryShifter;
+				    m_pX64MemoryShifter;
         public unsafe StyleMakerForm() : this(0)
         {
         }
@@ -411,21 +411,21 @@ namespace StyleMaker
         /// </summary>
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            if ( m.Msg == 16 ) { // WM_CLOSE == 16
-                // shutt down any model dlg that's visible, and if that's true
+            if ( m.Msg == NativeMethods.WM_CLOSE ) {
+                // shut down any modal dlg that's visible, and if that's true
                 // post a msg to main wnd for repeating this close
                 
-                bool hasModel = false;
+                bool hasModal = false;
 
                 foreach ( Form form in new System.Collections.ArrayList( Application.OpenForms ) ) {
                     if ( form.Modal ) {
                         form.Close();
-                        hasModel = true;
+                        hasModal = true;
                     }
                 }
 
-                if ( hasModel ) {
-                    NativeMethods.PostMessageW( Handle, 16u, 0ul, 0L );
+                if ( hasModal ) {
+                    NativeMethods.PostMessageW( Handle, NativeMethods.WM_CLOSE, 0ul, 0L );
                     return;
                 }
             }
@@ -440,13 +440,13 @@ namespace StyleMaker
         /// </summary>
         unsafe void ReleaseResources()
         {
-            if ( m_pX64MmemoryShifter != null ) {
-                dorviza.utils.X64MemoryShifter* shifter = m_pX64MmemoryShifter;
+            if ( m_pX64MemoryShifter != null ) {
+                dorviza.utils.X64MemoryShifter* shifter = m_pX64MemoryShifter;
 
                 NativeMethods.DestroyMemoryShifter( shifter );
-                NativeMethods.Delete( (void*)shifter, 0x48ul );
+                NativeMethods.Delete( shifter, (ulong)sizeof( dorviza.utils.X64MemoryShifter ) );
                 
-                m_pX64MmemoryShifter = null;
+                m_pX64MemoryShifter = null;
             }
 
             if ( components != null ) {
