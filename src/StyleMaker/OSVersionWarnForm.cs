@@ -26,10 +26,9 @@ namespace StyleMaker
 
 		private void DisposeComponents()
 		{
-			System.ComponentModel.Container container = components;
-			if (container != null)
+			if (components != null)
 			{
-				((IDisposable)container).Dispose();
+				components.Dispose();
 			}
 		}
 

@@ -104,9 +104,8 @@ namespace StyleMaker
             get => m_splitter1?.SplitPosition ?? 100;
             //                     SET
             set {
-                Splitter splitter = m_splitter1;
-                if (splitter != null) {
-                    splitter.SplitPosition = value;
+                if (m_splitter1 != null) {
+                    m_splitter1.SplitPosition = value;
                 } // IF !NULL
             }
         }
@@ -128,9 +127,8 @@ namespace StyleMaker
         {
             // The controller is cleared after shutdown, so a second call is a no-op. Members that
             // use m_appController without a null check throw after this.
-            StyleBuilderUI.ApplicationController appcontroller = m_appController;
-            if (appcontroller != null) {
-                appcontroller.AppInterface.ShutDown();
+            if (m_appController != null) {
+                m_appController.AppInterface.ShutDown();
                 m_appController = null;
             } // IF !NULL
         }
@@ -308,14 +306,13 @@ namespace StyleMaker
         }
 
         /// <summary>
-        /// Application.Idle stays subscribed after Shutdown, so the local copy and null check keep
-        /// idle ticks harmless.
+        /// Application.Idle stays subscribed after Shutdown, so the null check keeps idle ticks
+        /// harmless.
         /// </summary>
         protected void IdleEventHandler(object sender, EventArgs e)
         {
-            StyleBuilderUI.ApplicationController appController = m_appController;
-            if (appController != null) {
-                appController.AppInterface.DoIdleTasks();
+            if (m_appController != null) {
+                m_appController.AppInterface.DoIdleTasks();
             }
         }
     
@@ -796,9 +793,8 @@ namespace StyleMaker
         
         private void StyleMakerForm_Activated(object sender, EventArgs e)
         {
-            StyleBuilderUI.ApplicationController appController = m_appController;
-            if (appController != null) {
-                appController.AppInterface.RefreshStylePreview();
+            if (m_appController != null) {
+                m_appController.AppInterface.RefreshStylePreview();
             } // IF !NULL
         }
 
