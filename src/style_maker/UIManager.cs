@@ -55,20 +55,20 @@ namespace style_maker {
       /// match the names the bound controls use.
       /// </summary>
       public static BindingSchema[] table = new BindingSchema[14] {
-          new BindingSchema("StkDropOutLength",    typeof(Decimal),   (Object)0m, CBUpdateDropOutLength),
-          new BindingSchema("StkFadeOutFactor",    typeof(Decimal),   (Object)1.5m, CBUpdateFadeOutFactor),
-          new BindingSchema("StkColor",            typeof(Color),     (Object)Color.Black, CBUpdateStrokeColor),
-          new BindingSchema("UseHalo",             typeof(Boolean),   (Object)false, CBUpdateUseHalo),
-          new BindingSchema("HaloLength",          typeof(Int32),     (Object)0, CBUpdateHaloLength),
-          new BindingSchema("UseExtensions",       typeof(Boolean),   (Object)false, CBUpdateUseExtensions),
-          new BindingSchema("ExtensionLength",     typeof(Int32),     (Object)5, CBUpdateExtensionLength),
-          new BindingSchema("AccentedProfiles",    typeof(Boolean),   (Object)false, CBUpdateAccentedProfiles),
-          new BindingSchema("ProfileWidth",        typeof(Int32),     (Object)3, CBUpdateProfileWidth),
-          new BindingSchema("DepthCueing",         typeof(Boolean),   (Object)false, CBUpdateDepthCueing),
-          new BindingSchema("DepthCueLevels",      typeof(Int32),     (Object)3, CBUpdateDepthCueLevels),
+          new BindingSchema("StkDropOutLength",    typeof(Decimal),   0m, CBUpdateDropOutLength),
+          new BindingSchema("StkFadeOutFactor",    typeof(Decimal),   1.5m, CBUpdateFadeOutFactor),
+          new BindingSchema("StkColor",            typeof(Color),     Color.Black, CBUpdateStrokeColor),
+          new BindingSchema("UseHalo",             typeof(Boolean),   false, CBUpdateUseHalo),
+          new BindingSchema("HaloLength",          typeof(Int32),     0, CBUpdateHaloLength),
+          new BindingSchema("UseExtensions",       typeof(Boolean),   false, CBUpdateUseExtensions),
+          new BindingSchema("ExtensionLength",     typeof(Int32),     5, CBUpdateExtensionLength),
+          new BindingSchema("AccentedProfiles",    typeof(Boolean),   false, CBUpdateAccentedProfiles),
+          new BindingSchema("ProfileWidth",        typeof(Int32),     3, CBUpdateProfileWidth),
+          new BindingSchema("DepthCueing",         typeof(Boolean),   false, CBUpdateDepthCueing),
+          new BindingSchema("DepthCueLevels",      typeof(Int32),     3, CBUpdateDepthCueLevels),
           new BindingSchema("StkWidthTxt",         typeof(String),    "16", CBUpdateStrokeWidthTxt),
           new BindingSchema("StyleName",           typeof(String),    "--", CBUpdateStyleName),
-          new BindingSchema("StkFadeOutMin",       typeof(Decimal),   (Object)1.0m, CBUpdateNoOp)
+          new BindingSchema("StkFadeOutMin",       typeof(Decimal),   1.0m, CBUpdateNoOp)
       };
 
       public BindingSchema(String _tag, Type _type, Object _val, BindingCallback _func) {
@@ -162,14 +162,14 @@ namespace style_maker {
       DataRow row = m_bindingMediator.Rows[0];
       // StkFadeOutMin is set to 0 before the write and back to 1 after it. Both writes happen
       // while m_updatingUI is true, so they start no callbacks.
-      row["StkFadeOutMin"] = (Decimal)0;
+      row["StkFadeOutMin"] = 0m;
       
       m_bindingMediator.Rows[0][tag] = value;
       if(commit)
         m_bindingMediator.AcceptChanges();
     
       row = m_bindingMediator.Rows[0];
-      row["StkFadeOutMin"] = (Decimal)1;
+      row["StkFadeOutMin"] = 1m;
 
       m_updatingUI = false;
     }
