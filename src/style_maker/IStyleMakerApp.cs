@@ -30,11 +30,11 @@ namespace style_maker {
     void Undo();
     void Redo();
 
-    void AddStrokeSetToDocument(Int32 strokeLength);
-    Boolean CanDeleteSet(Int32 strokeLength);
-    void DeleteSet(Int32 strokeLength);
-    Boolean CanEraseStroke(Int32 strokeLength, Int32 strokeId);
-    void EraseStroke(Int32 strokeLength, Int32 strokeId);
+    void AddStrokeSetToDocument(Int32 set);
+    Boolean CanDeleteSet(Int32 set);
+    void DeleteSet(Int32 set);
+    Boolean CanEraseStroke(Int32 set, Int32 strokeId);
+    void EraseStroke(Int32 set, Int32 strokeId);
     Int32 GetNumberOfStrokesPerSet();
     void ChangeNumberOfStrokesPerSet(UInt32 numStrokes);
     Bitmap MakeTemplate(Int32 strokeLength);

@@ -337,28 +337,28 @@ namespace style_maker {
     
     /// <summary>
     /// A set can be deleted only while more than one remains, so the document always keeps at least
-    /// one set. The strokeLength argument is not used.
+    /// one set. The set argument is not used.
     /// </summary>
-    public virtual Boolean CanDeleteSet(Int32 strokeLength) {
+    public virtual Boolean CanDeleteSet(Int32 set) {
       Boolean result = UnsafeNativeMethods.docmgr_numsets(DocMgr) > 1;
       GC.KeepAlive(this);
       return result;
     }
 
-    public virtual void DeleteSet(Int32 strokeLength) {
-      UnsafeNativeMethods.docmgr_removestrokeset(DocMgr, strokeLength);
+    public virtual void DeleteSet(Int32 set) {
+      UnsafeNativeMethods.docmgr_removestrokeset(DocMgr, set);
 
       GC.KeepAlive(this);
     }
     
-    public virtual Boolean CanEraseStroke(Int32 strokeLength, Int32 strokeId) {
-      Boolean result = UnsafeNativeMethods.docmgr_canerasestroke(DocMgr, strokeLength, strokeId);
+    public virtual Boolean CanEraseStroke(Int32 set, Int32 strokeId) {
+      Boolean result = UnsafeNativeMethods.docmgr_canerasestroke(DocMgr, set, strokeId);
       GC.KeepAlive(this);
       return result;
     }
 
-    public virtual void EraseStroke(Int32 strokeLength, Int32 strokeId) {
-      UnsafeNativeMethods.docmgr_erasestroke(DocMgr, strokeLength, strokeId);
+    public virtual void EraseStroke(Int32 set, Int32 strokeId) {
+      UnsafeNativeMethods.docmgr_erasestroke(DocMgr, set, strokeId);
       GC.KeepAlive(this);
     }
 
@@ -396,8 +396,8 @@ namespace style_maker {
       return result;
     }
 
-    public virtual void AddStrokeSetToDocument(Int32 strokeLength) {
-      UnsafeNativeMethods.docmgr_addstrokesettodoc(DocMgr, strokeLength);
+    public virtual void AddStrokeSetToDocument(Int32 set) {
+      UnsafeNativeMethods.docmgr_addstrokesettodoc(DocMgr, set);
       GC.KeepAlive(this);
     }
 
