@@ -18,15 +18,13 @@ internal static partial class Module1
     internal static int GetPageWidthForInit(eWelcomeInitPage page)
     {
         // Any valid page gets 640; only INVALID_PAGE gets 440.
-        var result = page != eWelcomeInitPage.INVALID_PAGE ? 640 : 440;
-        return result;
+        return page != eWelcomeInitPage.INVALID_PAGE ? 640 : 440;
     }
 
     internal static int GetPageHeightForInit(eWelcomeInitPage page)
     {
         // Matches the width rule: 960 for valid pages, 850 for INVALID_PAGE.
-        var result = page != eWelcomeInitPage.INVALID_PAGE ? 960 : 850;
-        return result;
+        return page != eWelcomeInitPage.INVALID_PAGE ? 960 : 850;
     }
 
     internal static unsafe bool ShouldNotHandleAction(dorviza.webengine.ActionCallback* callback)
