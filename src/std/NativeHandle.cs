@@ -18,9 +18,9 @@ namespace std
 		{
             if (target != null)
             {
-				long handler = source->m_value;
+				long handle = source->m_value;
 				source->m_value = 0L;
-				target->m_value = handler;
+				target->m_value = handle;
 			} // IF !NULL
 		}
 
