@@ -288,11 +288,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Reports long.MaxValue as the maximum size, written as a ulong.
+	/// Reports long.MaxValue as the maximum size.
 	/// </summary>
 	internal unsafe static ulong GetEvMaxSize(std.ev* self)
 	{
-		return 9223372036854775807ul;
+		return long.MaxValue;
 	}
 
 	internal unsafe static sbyte* AllocateHnBuffer(std.hn* self, ulong _Count)

@@ -114,7 +114,7 @@ internal static unsafe int MultiplyUInt32Checked(uint* piResult, uint iLeft, uin
 ulong product = ((ulong) iLeft * (ulong) iRight);
 // Two uint values always multiply within ulong, so the product can be compared directly; 65536 *
 // 65536 = 4294967296 fails this test.
-if ((product > 4294967295ul)) {
+if ((product > uint.MaxValue)) {
 // On failure *piResult is left untouched. The other checked helpers return the same code.
 return -2147024362;
 }
@@ -239,7 +239,7 @@ fjq();
 internal static unsafe int AddUInt64Checked(ulong* ptResult, ulong tLeft, ulong tRight) {
 // The code checks the room left below ulong.MaxValue instead of adding first, so the test cannot
 // wrap; for example, tLeft = MaxValue - 1 with tRight = 2 is rejected.
-if (((18446744073709551615 - tLeft) < tRight)) {
+if (((ulong.MaxValue - tLeft) < tRight)) {
 return -2147024362;
 }
 *(long*)ptResult = (long) (tLeft + tRight);
@@ -323,7 +323,7 @@ return 0;
 }
 // If MaxValue / tLeft is below tRight, the product would exceed 64 bits; for example, 2^32 * 2^32
 // is rejected.
-if ((18446744073709551615 / tLeft < tRight)) {
+if ((ulong.MaxValue / tLeft < tRight)) {
 return -2147024362;
 }
 *(long*)ptResult = (long) (tLeft * tRight);
@@ -331,7 +331,7 @@ return 0;
 }
 internal static unsafe int AddInt32Checked(int* ptResult, int tLeft, int tRight) {
 // The code compares against the room left below int.MaxValue instead of adding the operands first.
-if (((2147483647 - tLeft) < tRight)) {
+if (((int.MaxValue - tLeft) < tRight)) {
 return -2147024362;
 }
 *(int*)ptResult = (tLeft + tRight);
@@ -346,9 +346,9 @@ internal static int AlignToBoundary(int n, uint nAlign) {
 return ((n + (int) nAlign) - 1 & ~((int) nAlign - 1));
 }
 internal static unsafe int AddUInt32Checked(uint* ptResult, uint tLeft, uint tRight) {
-// The same room-left test is used for uint; 4294967295 + 1 is rejected and *ptResult stays
+// The same room-left test is used for uint; uint.MaxValue + 1 is rejected and *ptResult stays
 // unchanged.
-if (((4294967295 - tLeft) < tRight)) {
+if (((uint.MaxValue - tLeft) < tRight)) {
 return -2147024362;
 }
 *(int*)ptResult = (int) (tLeft + tRight);
@@ -412,7 +412,7 @@ internal static unsafe void* DestroyMemoryShifter(dorviza.utils.X64MemoryShifter
 fnc(self);
 if (((flags & 1u) != 0u))
 {
-delete(self, 72ul);
+delete(self, (ulong)sizeof(dorviza.utils.X64MemoryShifter));
 }
 return ((void*) self);
 }
